@@ -13,6 +13,7 @@ using DotNetNuke.UI.Skins;
 using DotNetNuke.UI.Skins.Controls;
 using Item = Bravatia.Modules.Unoslider.Components.Item;
 using ItemController = Bravatia.Modules.Unoslider.Components.ItemController;
+using Calendar = DotNetNuke.Common.Utilities.Calendar;
 using DotNetNuke.Security;
 
 namespace Bravatia.Modules.Unoslider
@@ -204,14 +205,14 @@ namespace Bravatia.Modules.Unoslider
             {
                 item = itemController.GetItem(ItemId, ModuleId);
             }
-            else if (ctlImage.PostedFiles == null || ctlImage.PostedFiles.Count < 1)
+            else if (ctlImage.PostedFile == null)
             {
                 //if this is a new image
                 Skin.AddModuleMessage(this, LocalizeString("ImageError"), ModuleMessage.ModuleMessageType.RedError);
                 return;
             }
 
-			if (ctlImage.PostedFiles != null && ctlImage.PostedFiles.Count > 0 && !string.IsNullOrEmpty(ctlImage.PostedFile.FileName))
+			if (ctlImage.PostedFile != null && !string.IsNullOrEmpty(ctlImage.PostedFile.FileName))
 			{
                 var folder = (FolderInfo)FolderManager.Instance.GetFolder(Convert.ToInt32(ctlfolders.SelectedValue));
 				var savedFile = FileManager.Instance.AddFile(folder, ctlImage.PostedFile.FileName, ctlImage.PostedFile.InputStream);
