@@ -62,7 +62,7 @@ namespace Bravatia.Modules.Unoslider
                 {
                     var homeUrl = Globals.AddHTTP(Globals.GetDomainName(Request));
                     const string handler = "/DnnImageHandler.ashx?mode=file&file={0}&h=120&w=160&cdv={1}";
-                    var file = PortalSettings.HomeDirectory + url;
+                    var file = url;
                     var cachebuster = DateTime.Now.ToString("yyyyMMddHHmmss");
 
                     return homeUrl + string.Format(handler, file, cachebuster);
