@@ -12,8 +12,8 @@
                 slides.hide().eq(current).show();
             }
             if (options.navigation) {
-                $('<button type="button" class="unoslider-prev">&lt;</button>').click(function () { show(current - 1); }).insertAfter(list);
                 $('<button type="button" class="unoslider-next">&gt;</button>').click(function () { show(current + 1); }).insertAfter(list);
+                $('<button type="button" class="unoslider-prev">&lt;</button>').click(function () { show(current - 1); }).insertAfter(list);
             }
             if (options.slideshow && options.slideshow.autostart) {
                 setInterval(function () { show(current + 1); }, options.slideshow.speed * 1000);

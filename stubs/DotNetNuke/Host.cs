@@ -175,7 +175,7 @@ namespace DotNetNuke.Framework
                     break;
                 default:
                     AddContainer(current, LoadModule(current, ctl), false);
-                    break;
+                    return;
             }
             Add(" " + Link(tab.FullUrl, "Cancel"));
         }
