@@ -35,11 +35,11 @@ start() {
   if [ "${1:-}" = fresh ] || [ ! -d "$RUN/db" ]; then
     rm -rf "$RUN/db" "$SITE/Portals/0"
     mkdir -p "$SITE/Portals/0/Images"
-    mariadb-install-db --datadir="$RUN/db" --user=root --auth-root-authentication-method=normal >"$RUN/db-install.log"
+    mariadb-install-db --no-defaults --datadir="$RUN/db" --user=root --auth-root-authentication-method=normal >"$RUN/db-install.log"
     local fresh=1
   fi
-  mariadbd --datadir="$RUN/db" --user=root --port=$DBPORT --bind-address=127.0.0.1 --socket="$RUN/db.sock" \
-    --pid-file="$RUN/db.pid" --sql-mode=MSSQL --skip-log-bin >"$RUN/db.log" 2>&1 &
+  mariadbd --no-defaults --datadir="$RUN/db" --user=root --port=$DBPORT --bind-address=127.0.0.1 --socket="$RUN/db.sock" \
+    --pid-file="$RUN/db.pid" --sql-mode=MSSQL >"$RUN/db.log" 2>&1 &
   until mariadb-admin -h127.0.0.1 -P$DBPORT -uroot ping >/dev/null 2>&1; do sleep 0.5; done
   if [ -n "${fresh:-}" ]; then
     mariadb -h127.0.0.1 -P$DBPORT -uroot -e "CREATE DATABASE dnn"

@@ -137,16 +137,15 @@ namespace DotNetNuke.Entities.Modules.Actions
     {
         public string Title { get; set; }
         public string Url { get; set; }
-        public SecurityAccessLevel Secure { get; set; }
         public bool Visible { get; set; }
-        public bool NewWindow { get; set; }
     }
 
     public class ModuleActionCollection : List<ModuleAction>
     {
         public ModuleAction Add(int ID, string Title, string CmdName, string CmdArg, string Icon, string Url, bool UseActionEvent, SecurityAccessLevel Secure, bool Visible, bool NewWindow)
         {
-            var action = new ModuleAction { Title = Title, Url = Url, Secure = Secure, Visible = Visible, NewWindow = NewWindow };
+            // The host shows the actions to the administrator only, who has every access level.
+            var action = new ModuleAction { Title = Title, Url = Url, Visible = Visible };
             Add(action);
             return action;
         }

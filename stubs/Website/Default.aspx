@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="DotNetNuke.Framework.DefaultPage" ValidateRequest="false" %>
+<%-- Stand-in for DNN's Default.aspx: the page that shows a page's modules (see DotNetNuke.Framework.DefaultPage). --%>
 <!DOCTYPE html>
 <html>
 <head runat="server">
