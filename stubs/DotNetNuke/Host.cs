@@ -204,15 +204,16 @@ namespace DotNetNuke.Framework
             var html = "<div class=\"DnnModule\" id=\"dnn_ctr" + module.ModuleID + "\"><h2>" + HttpUtility.HtmlEncode(module.ModuleTitle) + "</h2>";
             if (withActions)
             {
+                Func<string, string, string> builtIn = (key, title) => Link(Globals.NavigateURL(module.TabID, key, "mid=" + module.ModuleID), title);
                 var actionable = control as IActionable;
-                var actions = actionable == null ? new List<string>() : actionable.ModuleActions.Where(a => a.Visible).Select(a => Link(a.Url, a.Title));
-                var builtIn = new List<string> { "Settings" };
+                var links = actionable == null ? new List<string>() : actionable.ModuleActions.Where(a => a.Visible).Select(a => Link(a.Url, a.Title)).ToList();
+                links.Add(builtIn("Settings", "Settings"));
                 if (ModulePackage.Get(module.PackageName).BusinessController() != null)
                 {
-                    builtIn.AddRange(new[] { "ExportModule", "ImportModule" });
+                    links.Add(builtIn("ExportModule", "Export Content"));
+                    links.Add(builtIn("ImportModule", "Import Content"));
                 }
-                var titles = new Dictionary<string, string> { { "Settings", "Settings" }, { "ExportModule", "Export Content" }, { "ImportModule", "Import Content" } };
-                html += "<div class=\"actions\">" + string.Join(" | ", actions.Concat(builtIn.Select(k => Link(Globals.NavigateURL(module.TabID, k, "mid=" + module.ModuleID), titles[k])))) + "</div>";
+                html += "<div class=\"actions\">" + string.Join(" | ", links) + "</div>";
             }
             Add(html);
             ContentPane.Controls.Add(control);
