@@ -99,6 +99,12 @@ namespace DotNetNuke.Data
             }
         }
 
+        /// <summary>The site's {databaseOwner} and {objectQualifier} are both empty.</summary>
+        internal static string ReplaceTokens(string sql)
+        {
+            return sql.Replace("{databaseOwner}", "").Replace("{objectQualifier}", "");
+        }
+
         /// <summary>
         /// Turns DNN's SQL Server text into MariaDB's: a leading ";" is dropped, "@@" is a literal
         /// "@", @0..@n become the parameters p0..pn, {databaseOwner} and {objectQualifier} are
@@ -106,7 +112,7 @@ namespace DotNetNuke.Data
         /// </summary>
         internal static string Translate(string sql, object[] args, out DynamicParameters parameters)
         {
-            sql = sql.Trim().TrimStart(';').Replace("{databaseOwner}", "").Replace("{objectQualifier}", "");
+            sql = ReplaceTokens(sql.Trim().TrimStart(';'));
             sql = Regex.Replace(sql, @"@@|@(\d+)", m => m.Value == "@@" ? "@" : "@p" + m.Groups[1].Value);
             var exec = Regex.Match(sql, @"^EXEC\s+(\S+)\s*(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             if (exec.Success)

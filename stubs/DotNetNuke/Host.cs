@@ -61,7 +61,7 @@ namespace DotNetNuke.Framework
                         foreach (var script in manifest.Descendants("script").Where(s => (string)s.Attribute("type") == "Install"))
                         {
                             var sql = File.ReadAllText(Path.Combine(Path.GetDirectoryName(file), (string)script.Element("name")));
-                            foreach (var batch in Regex.Split(sql.Replace("{databaseOwner}", "").Replace("{objectQualifier}", ""), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase).Where(b => b.Trim().Length > 0))
+                            foreach (var batch in Regex.Split(DataContext.ReplaceTokens(sql), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase).Where(b => b.Trim().Length > 0))
                             {
                                 DataContext.Execute(batch);
                             }
@@ -109,6 +109,7 @@ namespace DotNetNuke.Framework
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
+            var tabId = Convert.ToInt32(Request.QueryString["tabid"] ?? "1");
             if (Request.QueryString["signin"] != null)
             {
                 var cookie = new HttpCookie(UserInfo.SignInCookie, "1");
@@ -117,9 +118,9 @@ namespace DotNetNuke.Framework
                     cookie.Expires = DateTime.Now.AddDays(-1);
                 }
                 Response.Cookies.Add(cookie);
-                Response.Redirect(Globals.NavigateURL(Convert.ToInt32(Request.QueryString["tabid"] ?? "1"), ""));
+                Response.Redirect(Globals.NavigateURL(tabId, ""));
             }
-            var tab = TabController.GetTab(Convert.ToInt32(Request.QueryString["tabid"] ?? "1"));
+            var tab = TabController.GetTab(tabId);
             Context.Items["ActiveTab"] = tab;
             Title = tab.TabName;
             var isAdmin = UserInfo.Current.IsInRole("Administrators");
