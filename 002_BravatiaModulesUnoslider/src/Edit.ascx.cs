@@ -90,10 +90,10 @@ namespace Bravatia.Modules.Unoslider
             }
 
             // The first file is selected automatically only once the preview has been made
-            // visible.
+            // visible; a folder with no image files leaves nothing selected.
             if (filepreview.Visible == true)
             {
-                ctlfiles.SelectedIndex = 0;
+                ctlfiles.SelectedIndex = (ctlfiles.Items.Count > 0) ? 0 : -1;
                 filepreview.ImageUrl = ctlfiles.SelectedValue;
             }
         }
@@ -203,7 +203,8 @@ namespace Bravatia.Modules.Unoslider
 
             if (ItemId > 0)
             {
-                item = itemController.GetItem(ItemId, ModuleId);
+                // A slide deleted meanwhile is saved as a new one.
+                item = itemController.GetItem(ItemId, ModuleId) ?? item;
             }
             else if (ctlImage.PostedFile == null)
             {

@@ -36,11 +36,11 @@ namespace Bravatia.Modules.Unoslider.Components
             dtfi.AMDesignator = "AM";
             dtfi.PMDesignator = "PM";
             dtfi.ShortDatePattern = "MM/dd/yyyy";
-            // Assign the dtfi as CurrenUICulture and CurrentCulture for the current thread
+            // Assign the dtfi as CurrenUICulture and CurrentCulture for the current thread; the
+            // thread's own cultures are put back once the items are written.
+            CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture, previousUICulture = Thread.CurrentThread.CurrentUICulture;
             Thread.CurrentThread.CurrentUICulture = CurrentCulture;
-            // This changes the format object of the thread's current culture, so later date
-            // formatting on the same thread also uses these patterns.
-            CultureInfo.CurrentCulture.DateTimeFormat = dtfi;
+            Thread.CurrentThread.CurrentCulture = CurrentCulture;
             CultureInfo.CurrentUICulture.DateTimeFormat = dtfi;
 
             // get the Unoslider items for the module
@@ -80,6 +80,8 @@ namespace Bravatia.Modules.Unoslider.Components
                 }
                 Content += "</Unosliders>";
             }
+            Thread.CurrentThread.CurrentCulture = previousCulture;
+            Thread.CurrentThread.CurrentUICulture = previousUICulture;
 
             return Content;
         }
@@ -104,9 +106,11 @@ namespace Bravatia.Modules.Unoslider.Components
             dtfi.AMDesignator = "AM";
             dtfi.PMDesignator = "PM";
             dtfi.ShortDatePattern = "MM/dd/yyyy";
-            // Assign the dtfi as CurrenUICulture and CurrentCulture for the current thread
+            // Assign the dtfi as CurrenUICulture and CurrentCulture for the current thread; the
+            // thread's own cultures are put back once the items are read.
+            CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture, previousUICulture = Thread.CurrentThread.CurrentUICulture;
             Thread.CurrentThread.CurrentUICulture = CurrentCulture;
-            CultureInfo.CurrentCulture.DateTimeFormat = dtfi;
+            Thread.CurrentThread.CurrentCulture = CurrentCulture;
             CultureInfo.CurrentUICulture.DateTimeFormat = dtfi;
 
             // If the content has no Unosliders element, as with an empty export, unosliders is
@@ -137,6 +141,8 @@ namespace Bravatia.Modules.Unoslider.Components
 
                 ItemController.Instance.CreateItem(unosliderItem);
             }
+            Thread.CurrentThread.CurrentCulture = previousCulture;
+            Thread.CurrentThread.CurrentUICulture = previousUICulture;
         }
         #endregion
 
