@@ -6,6 +6,7 @@ using System.Linq;
 using System.Web;
 using DotNetNuke.Common;
 using DotNetNuke.Data;
+using DotNetNuke.Entities.Portals;
 using DotNetNuke.Framework;
 
 namespace DotNetNuke.Framework
@@ -105,7 +106,7 @@ namespace DotNetNuke.Entities.Users
 
         public bool IsInRole(string role)
         {
-            return UserID == AdministratorId && role == "Administrators";
+            return UserID == AdministratorId && role == PortalSettings.Current.AdministratorRoleName;
         }
 
         internal static UserInfo Current

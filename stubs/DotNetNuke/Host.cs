@@ -15,6 +15,7 @@ using System.Xml.Linq;
 using DotNetNuke.Common;
 using DotNetNuke.Data;
 using DotNetNuke.Entities.Modules;
+using DotNetNuke.Entities.Portals;
 using DotNetNuke.Entities.Tabs;
 using DotNetNuke.Entities.Users;
 using DotNetNuke.Security;
@@ -123,7 +124,7 @@ namespace DotNetNuke.Framework
             var tab = TabController.GetTab(tabId);
             Context.Items["ActiveTab"] = tab;
             Title = tab.TabName;
-            var isAdmin = UserInfo.Current.IsInRole("Administrators");
+            var isAdmin = UserInfo.Current.IsInRole(PortalSettings.Current.AdministratorRoleName);
             var pages = DataContext.Query<TabInfo>("SELECT * FROM Tabs WHERE PortalID = @PortalID ORDER BY TabID", tab);
             Add(string.Join(" | ", pages.Select(p => Link(p.FullUrl, p.TabName)))
                 + " | " + Link(Request.Path + "?tabid=" + tab.TabID + "&signin=" + (isAdmin ? "out" : "in"), isAdmin ? "Log out" : "Log in as administrator"));
