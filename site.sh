@@ -23,10 +23,10 @@ install() {
 build() {
   dotnet build Bravatia.Modules.slnx -nologo -v q
   mkdir -p "$SITE/bin" "$SITE/DesktopModules" "$SITE/Portals/0/Images"
-  cp stubs/DotNetNuke/bin/Debug/net48/*.dll 00*/src/bin/Debug/net48/Bravatia.*.dll "$SITE/bin/"
+  cp stubs/DotNetNuke/bin/Debug/net48/*.dll Bravatia.Modules.*/bin/Debug/net48/Bravatia.*.dll "$SITE/bin/"
   local d
-  for d in 00*/src; do
-    ln -sfn "$ROOT/$d" "$SITE/DesktopModules/$(sed -n 's:.*<foldername>\(.*\)</foldername>.*:\1:p' $d/*.dnn)"
+  for d in Bravatia.Modules.*/; do
+    ln -sfn "$ROOT/${d%/}" "$SITE/DesktopModules/$(sed -n 's:.*<foldername>\(.*\)</foldername>.*:\1:p' $d*.dnn)"
   done
 }
 
