@@ -215,7 +215,7 @@ namespace Bravatia.Modules.Unoslider
 
 			if (ctlImage.PostedFile != null && !string.IsNullOrEmpty(ctlImage.PostedFile.FileName))
 			{
-                var folder = (FolderInfo)FolderManager.Instance.GetFolder(Convert.ToInt32(ctlfolders.SelectedValue));
+                var folder = FolderManager.Instance.GetFolder(Convert.ToInt32(ctlfolders.SelectedValue));
 				var savedFile = FileManager.Instance.AddFile(folder, ctlImage.PostedFile.FileName, ctlImage.PostedFile.InputStream);
                 
 				if (savedFile != null)
@@ -236,7 +236,7 @@ namespace Bravatia.Modules.Unoslider
             item.EndDate = (!string.IsNullOrEmpty(diEndDate.Text)) ? Convert.ToDateTime(diEndDate.Text) : DateTime.Now.AddYears(5);
 			item.Caption = txtCaption.Text;
 			item.Url = ctlURL.Text;
-            item.UrlNewWindow = Convert.ToBoolean(UrlNewWindow.Checked);
+            item.UrlNewWindow = UrlNewWindow.Checked;
 			item.LastModifiedOnDate = DateTime.Now;
 			item.LastModifiedByUserId = UserId;
 			item.ModuleId = ModuleId;

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 
 using DotNetNuke.Services.Exceptions;
 using DotNetNuke.Entities.Modules;
@@ -19,7 +18,6 @@ namespace Bravatia.Modules.Unoslider
         private void BindData()
         {
             var items = ItemController.Instance.GetItems(ModuleId);
-            var itemCount = items.Count();
             grdItems.DataSource = items;
             grdItems.DataBind();
         }
@@ -62,10 +60,9 @@ namespace Bravatia.Modules.Unoslider
                 {
                     var homeUrl = Globals.AddHTTP(Globals.GetDomainName(Request));
                     const string handler = "/DnnImageHandler.ashx?mode=file&file={0}&h=120&w=160&cdv={1}";
-                    var file = url;
                     var cachebuster = DateTime.Now.ToString("yyyyMMddHHmmss");
 
-                    return homeUrl + string.Format(handler, file, cachebuster);
+                    return homeUrl + string.Format(handler, url, cachebuster);
                 }
             }
             catch (Exception exc) //Module failed to load

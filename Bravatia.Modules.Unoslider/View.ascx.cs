@@ -67,15 +67,15 @@ namespace Bravatia.Modules.Unoslider
             // handler. Anything of 7 or more characters is treated as a direct URL.
             if (url.ToLower().StartsWith("fileid="))
             {
-                return Globals.LinkClick(url.ToString(), TabId, ModuleId, false);
+                return Globals.LinkClick(url, TabId, ModuleId, false);
             }
             else if (url.Length < 7)
             {
-                return Globals.LinkClick(url.ToString(), TabId, ModuleId, false);
+                return Globals.LinkClick(url, TabId, ModuleId, false);
             }
             else
             {
-                return url.ToString();
+                return url;
             }
         }
 
@@ -88,7 +88,6 @@ namespace Bravatia.Modules.Unoslider
         {
             try
             {
-                Boolean IsPostBack = Page.IsPostBack;
                 string width = "1200";
                 if (Settings.Contains("Width"))
                 {
@@ -165,8 +164,7 @@ namespace Bravatia.Modules.Unoslider
                     patterns = Settings["Patterns"].ToString();
                 }
 
-                List<Components.Item> Items = new List<Components.Item>();
-                Items = ItemController.Instance.GetItemsByFilter(ModuleId).ToList();
+                List<Components.Item> Items = ItemController.Instance.GetItemsByFilter(ModuleId).ToList();
                 // When no slide is active, neither the markup nor the script or style sheet is
                 // registered, so the page gets no slider at all.
                 if (Items.Count < 1)

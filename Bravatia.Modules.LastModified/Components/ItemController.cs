@@ -27,8 +27,7 @@ namespace Bravatia.Modules.LastModified.Components {
             string sql = ";EXEC Bravatia_LastModified_GetLastModified @@PortalId = @0";
             using (IDataContext ctx = DataContext.Instance()) {
                 // The single scalar result is returned as a DateTime.
-                var rep = ctx.ExecuteScalar<DateTime>(CommandType.Text, sql, Portalid);
-                return rep;
+                return ctx.ExecuteScalar<DateTime>(CommandType.Text, sql, Portalid);
             }
         }
     }
