@@ -39,7 +39,7 @@
     <div class="dnnFormItem">
         <dnn:Label ID="lblEndDate" runat="server" ResourceKey="lblEndDate" />
         <asp:TextBox ID="diEndDate" runat="server" />
-        <asp:HyperLink ID="hyp_EndDate" runat="server"><asp:Image ID="Image1" runat="server" ImageUrl="~/images/calendar.png" AlternateText="Calendar" /></asp:HyperLink>
+        <asp:HyperLink ID="hyp_EndDate" runat="server"><asp:Image ID="img_EndDate" runat="server" ImageUrl="~/images/calendar.png" AlternateText="Calendar" /></asp:HyperLink>
     </div>
     <div class="dnnFormItem">
         <dnn:Label ID="lblURL" runat="server" ResourceKey="lblURL" />

@@ -48,7 +48,7 @@ namespace Bravatia.Modules.Unoslider
 
         protected global::System.Web.UI.WebControls.HyperLink hyp_EndDate;
 
-        protected global::System.Web.UI.WebControls.Image Image1;
+        protected global::System.Web.UI.WebControls.Image img_EndDate;
 
         protected global::System.Web.UI.UserControl lblURL;
 

@@ -127,10 +127,10 @@ namespace Bravatia.Modules.Unoslider
         {
             var template = Server.MapPath(ControlPath + "\\Resources\\themes\\");
 
-            var galleriaTemplateList = DirectoryList(template);
-            for (int i = 0; i < galleriaTemplateList.Count; i++)
+            var themeNames = DirectoryList(template);
+            for (int i = 0; i < themeNames.Count; i++)
             {
-                ddlTheme.Items.Add(galleriaTemplateList[i].ToString());
+                ddlTheme.Items.Add(themeNames[i].ToString());
             }
         }
 

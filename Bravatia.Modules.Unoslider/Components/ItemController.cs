@@ -95,15 +95,15 @@ namespace Bravatia.Modules.Unoslider.Components
 
         public IEnumerable<Item> GetItems(int moduleId)
         {
-            IEnumerable<Item> topics;
+            IEnumerable<Item> items;
             using (IDataContext ctx = DataContext.Instance())
             {
                 var rep = ctx.GetRepository<Item>();
                 // The sort order here is the same one used for export and for display, so slide
                 // order survives an import.
-                topics = rep.Find("Where (ModuleId = @0) Order By SortOrder", moduleId);
+                items = rep.Find("Where (ModuleId = @0) Order By SortOrder", moduleId);
             }
-            return topics;
+            return items;
         }
 
         public IEnumerable<Item> GetItemsByFilter(int moduleId)
