@@ -16,13 +16,13 @@ namespace Bravatia.Modules.Tests
         }
 
         [Fact]
-        public void L1_PortalScopeShowsTheLatestPageChangeOfThePortal()
+        public void PortalScopeShowsTheLatestPageChangeOfThePortal()
         {
             Assert.Contains("Last Modified On: Thursday 07 May 09:15", new Site().Get("tabid=1"));
         }
 
         [Fact]
-        public void L2_PageScopeShowsThePageDateAndTheButtonToTheAdministratorOnly()
+        public void PageScopeShowsThePageDateAndTheButtonToTheAdministratorOnly()
         {
             Site.Sql("INSERT INTO ModuleSettings VALUES (1, 'Scope', 'Page')");
             var anonymous = new Site().Get("tabid=1");
@@ -32,7 +32,7 @@ namespace Bravatia.Modules.Tests
         }
 
         [Fact]
-        public void L3_UpdateRecordsThePageAsModifiedNow()
+        public void UpdateRecordsThePageAsModifiedNow()
         {
             Site.Sql("INSERT INTO ModuleSettings VALUES (1, 'Scope', 'Page')");
             var admin = new Site(true);
@@ -44,7 +44,7 @@ namespace Bravatia.Modules.Tests
         }
 
         [Fact]
-        public void L4_SettingsAreShownSavedAndUsed()
+        public void SettingsAreShownSavedAndUsed()
         {
             var admin = new Site(true);
             var page = admin.Post("tabid=2&ctl=Settings&mid=3", admin.Get("tabid=2&ctl=Settings&mid=3"), "cmdUpdate", new Dictionary<string, string>
@@ -59,7 +59,7 @@ namespace Bravatia.Modules.Tests
         }
 
         [Fact]
-        public void L4_TextWithStrayBracesShowsTheModuleError()
+        public void TextWithStrayBracesShowsTheModuleError()
         {
             Site.Sql("INSERT INTO ModuleSettings VALUES (3, 'Text', 'Updated {0')");
             var page = new Site().Get("tabid=2");

@@ -27,7 +27,7 @@ namespace Bravatia.Modules.Tests
         }
 
         [Fact]
-        public void U1_ViewShowsTheActiveSlidesInOrderWithTheScripts()
+        public void ViewShowsTheActiveSlidesInOrderWithTheScripts()
         {
             Assert.DoesNotContain("unoslider", new Site().Get("tabid=2"));
             AddSlide(4, true, 2, -1, 1, "Second", "/Portals/0/b.png", "http://example.com/page", false);
@@ -48,7 +48,7 @@ namespace Bravatia.Modules.Tests
         }
 
         [Fact]
-        public void U2_EditModuleActionIsTheAdministratorsAndOpensManage()
+        public void EditModuleActionIsTheAdministratorsAndOpensManage()
         {
             Assert.DoesNotContain("Edit Module", new Site().Get("tabid=1"));
             Assert.Contains("Access denied", new Site().Get("tabid=1&ctl=Manage&mid=2"));
@@ -59,7 +59,7 @@ namespace Bravatia.Modules.Tests
         }
 
         [Fact]
-        public void U3_ManageListsEditsAndDeletesSlides()
+        public void ManageListsEditsAndDeletesSlides()
         {
             AddSlide(2, true, 1, -1, 1, "<b>Bold</b> " + new string('x', 120), "/Portals/0/Images/thumb.png", "", false);
             var admin = new Site(true);
@@ -76,7 +76,7 @@ namespace Bravatia.Modules.Tests
         }
 
         [Fact]
-        public void U4_EditUploadsPicksAndUpdatesSlides()
+        public void EditUploadsPicksAndUpdatesSlides()
         {
             var admin = new Site(true);
             const string query = "tabid=1&ctl=Edit&mid=2";
@@ -111,7 +111,7 @@ namespace Bravatia.Modules.Tests
         }
 
         [Fact]
-        public void U5_SettingsAreShownSavedAndCarriedByTheScript()
+        public void SettingsAreShownSavedAndCarriedByTheScript()
         {
             AddSlide(4, true, 1, -1, 1, "Slide", "/Portals/0/a.png", "", false);
             var admin = new Site(true);
@@ -140,7 +140,7 @@ namespace Bravatia.Modules.Tests
         }
 
         [Fact]
-        public void U6_ExportedSlidesImportIntoTheOtherModule()
+        public void ExportedSlidesImportIntoTheOtherModule()
         {
             AddSlide(4, true, 1, -1, 1, "Exported & <one>", "/Portals/0/a.png", "1", true);
             AddSlide(4, false, 2, -1, 1, "Exported two", "/Portals/0/b.png", "", false);
