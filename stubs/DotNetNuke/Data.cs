@@ -168,15 +168,16 @@ namespace DotNetNuke.Data
             _connection = connection;
         }
 
-        private IEnumerable<string> Columns(bool withKey)
+        /// <summary>Every column but an auto-increment key.</summary>
+        private IEnumerable<string> Columns()
         {
             return typeof(T).GetProperties().Select(p => p.Name)
-                .Where(n => withKey || !(_key.AutoIncrement && n == _key.ColumnName));
+                .Where(n => !(_key.AutoIncrement && n == _key.ColumnName));
         }
 
         public void Insert(T item)
         {
-            var columns = Columns(false).ToList();
+            var columns = Columns().ToList();
             var id = _connection.ExecuteScalar<long>(
                 "INSERT INTO " + _table + " (" + string.Join(", ", columns.Select(c => "[" + c + "]")) + ") VALUES ("
                 + string.Join(", ", columns.Select(c => "@" + c)) + "); SELECT LAST_INSERT_ID()", item);
@@ -189,7 +190,7 @@ namespace DotNetNuke.Data
 
         public void Update(T item)
         {
-            var assignments = Columns(false).Where(c => c != _key.ColumnName).Select(c => "[" + c + "] = @" + c);
+            var assignments = Columns().Where(c => c != _key.ColumnName).Select(c => "[" + c + "] = @" + c);
             _connection.Execute("UPDATE " + _table + " SET " + string.Join(", ", assignments)
                 + " WHERE [" + _key.ColumnName + "] = @" + _key.ColumnName, item);
         }
